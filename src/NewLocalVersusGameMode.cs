@@ -63,6 +63,7 @@ public class NewLocalVersusGameMode : NewGameMode
 	protected void setScoreLimit(ObscuredInt limit)
 	{
 		score_limit = limit;
+		overlay_ui_object.SetActive(true);
 	}
 	
 	protected override void loadNextLevel()
@@ -70,7 +71,7 @@ public class NewLocalVersusGameMode : NewGameMode
 		base.loadNextLevel();
 
 		// Each round reloads the same scene.
-		ALTARIOSceneManager.LoadScene("Basement");
+		HQHQSceneManager.LoadScene("Basement");
 	}
 	
 	protected override void onSceneLoad(Scene a, LoadSceneMode b)
@@ -80,7 +81,7 @@ public class NewLocalVersusGameMode : NewGameMode
 		enableOverlayUI();
 	}
 
-	protected override void onSceneFinishedLoading(ALTARIOSceneManager.SceneLoad scene_load)
+	protected override void onSceneFinishedLoading(HQHQSceneManager.SceneLoad scene_load)
 	{
 		base.onSceneFinishedLoading(scene_load);
 	}
@@ -162,29 +163,29 @@ public class NewLocalVersusGameMode : NewGameMode
 	{
 		// Pre-increment so the shown score already includes this point.
 		overlay_ui.setRightPlayerScoreText(++right_player_score);
-		loadNextLevel();
+		prepareLevelLoad();
 	}
 
 	protected void onRightPlayerDeath(New_BaseCharacter.HealthModifyingInfo cause_of_modification)
 	{
 		overlay_ui.setLeftPlayerScoreText(++left_player_score);
-		loadNextLevel();
+		prepareLevelLoad();
 	}
 	
 	protected void onPlayerDisarmed(GameObject weapon)
 	{
 		// The first disarm only arms the flag; the second reloads the level as a draw with no
 		// point scored.
-		if(should_draw) loadNextLevel();
+		if(should_draw) prepareLevelLoad();
 		else			should_draw = true;
 	}
 
 	protected override void enableOverlayUI()
 	{
-		// A limit of 0 means setup has not been confirmed yet, so the plain overlay is shown.
+		// A limit of 0 means setup has not been confirmed yet, so the setup screen is shown.
 		if(score_limit == 0)
 		{
-			overlay_ui_object.SetActive(true);
+			setup_ui.gameObject.SetActive(true);
 		}
 		else if(current_round >= score_limit)
 		{
@@ -192,12 +193,13 @@ public class NewLocalVersusGameMode : NewGameMode
 		}
 		else
 		{
-			setup_ui.gameObject.SetActive(true);
+			overlay_ui_object.SetActive(true);
 		}
 	}
 	
 	protected void enableGameOverUI()
 	{
+		run_over_ui_object.SetActive(true);
 		if(Localizer.current_language_name == "US English")
 		{
 			// Ties name the right player; other languages set no winner text.
@@ -239,6 +241,9 @@ public class NewLocalVersusGameMode : NewGameMode
 	protected override void roundEnd()
 	{
 		base.roundEnd();
+		// Each ended round counts toward the limit, and the next round needs two disarms for a draw again.
+		current_round++;
+		should_draw = false;
 	}
 
 	protected override void saveAllAccountData(ObscuredBool should_save_locally)
@@ -259,6 +264,11 @@ public class NewLocalVersusGameMode : NewGameMode
 	protected override void restartGameMode()
 	{
 		base.restartGameMode();
+		// A restart plays a new match: rounds and scores count from zero and setup asks for a limit again.
+		current_round = 0;
+		score_limit = 0;
+		overlay_ui.setLeftPlayerScoreText(left_player_score = 0);
+		overlay_ui.setRightPlayerScoreText(right_player_score = 0);
 	}
 
 	protected override void continueGameMode()

@@ -1,0 +1,4 @@
+/// <summary> The Survival mode's computer character script. </summary>
+public class AI_SurvivalGameMode : BaseCharacter
+{
+}

@@ -1,0 +1,4 @@
+/// <summary> The Tutorial mode's player character script. </summary>
+public class Player_TutorialGameMode : BaseCharacter
+{
+}

@@ -249,10 +249,10 @@ namespace UnityEngine
 			{
 				GameObject copy = copyTree(source, map);
 				copy.name = source.name + "(Clone)";
-				if (parent != null) copy.transform.SetParent(parent, false);
-				if (placed) { copy.transform.position = position; copy.transform.rotation = rotation; }
 				foreach (KeyValuePair<Object, Object> pair in map)
 					if (pair.Key is Component from) copyFields(from, (Component)pair.Value, map);
+				if (parent != null) copy.transform.SetParent(parent, false);
+				if (placed) { copy.transform.position = position; copy.transform.rotation = rotation; }
 			}
 			finally { resume(); }
 			return map[original];

@@ -1,10 +1,18 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary> Keeps objects across scene loads and remembers which ones it keeps. </summary>
-public class DontDestroyOnLoadManager
+/// <summary>
+/// Keeps objects across scene loads and remembers which ones it keeps. Put on a prefab, it keeps that
+/// prefab's copies.
+/// </summary>
+public class DontDestroyOnLoadManager : MonoBehaviour
 {
 	public static List<GameObject> kept_objects = new List<GameObject>();
+
+	void Awake()
+	{
+		DontDestroyOnLoad( this.gameObject );
+	}
 
 	public static void DontDestroyOnLoad( GameObject the_game_object )
 	{

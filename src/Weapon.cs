@@ -2,12 +2,12 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
-/// The old modes' gun. Each shot spends a round and sends a projectile, carrying the damage it does,
+/// The old modes' duelling gun. Each shot spends a round and sends a projectile that kills outright
 /// toward the other side.
 /// </summary>
 public class Weapon : MonoBehaviour
 {
-	protected const int PROJECTILE_DAMAGE = 10;
+	protected const int PROJECTILE_DAMAGE = 100;
 	public ObscuredInt max_ammo_count = 1;
 	public ObscuredInt current_ammo_count;
 	public ObscuredBool has_weapon_jammed;

@@ -1,8 +1,10 @@
 // The host: does the engine's part. It says what each scene holds, loads the first scene and runs frames;
-// with a game mode's name as argument it starts that mode as the main menu would.
+// with a game mode's name as argument it starts that mode as the main menu would. There is no physics here,
+// so the host itself tells a character when a projectile reaches it.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -15,7 +17,9 @@ public static class Program
 		SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("== Scene loaded: " + scene.name);
 		SceneManager.LoadScene("StartScreen");
 		Engine.Run(1f, FRAME);
-		Console.WriteLine("Start screen camera at " + Camera.main.transform.position + ", turned " + Camera.main.transform.eulerAngles.z.ToString("F1") + " degrees");
+		Console.WriteLine("Music: " + AudioManager.instance.getAudioMixer(AudioManager.SoundType.Music).clip.name
+			+ ", low-pass " + AudioManager.instance.lowpass_cutoffs[AudioManager.SoundType.Music] + " Hz; camera turned "
+			+ Camera.main.transform.eulerAngles.z.ToString("F1") + " degrees");
 		Console.WriteLine("Touch");
 		Engine.Touch(0, new Vector2(Screen.width / 2, Screen.height / 2));
 		Engine.Frame(FRAME);
@@ -30,8 +34,12 @@ public static class Program
 			case NewGameMode.GameModeType.LocalVersus: playLocalVersus(); break;
 			default: Engine.Run(2f, FRAME); break;
 		}
+		Console.WriteLine("Game mode: " + GameManager.game_mode_type);
 		return 0;
 	}
+
+	static string text(string object_name) { return GameObject.Find(object_name).GetComponent<Text>().text; }
+	static void click(string object_name) { GameObject.Find(object_name).GetComponent<Button>().onClick.Invoke(); }
 
 	static void playPuppetMasters()
 	{
@@ -40,27 +48,44 @@ public static class Program
 		Console.WriteLine("Puppets: " + GameObject.FindObjectOfType<Player_PuppetType>().name + " vs " + GameObject.FindObjectOfType<AI_PuppetType>().name
 			+ "; ropes: " + GameObject.FindObjectsOfType<RopeController>().Length + "; curtain motor " + curtain.motor.motorSpeed);
 		Engine.Run(4.5f, FRAME);
-		Console.WriteLine("Curtains open: motor " + curtain.motor.motorSpeed + "; health shown "
-			+ GameObject.Find("LeftPlayerHealth").GetComponent<UnityEngine.UI.Text>().text + " / " + GameObject.Find("RightPlayerHealth").GetComponent<UnityEngine.UI.Text>().text);
+		Console.WriteLine("Curtains open: motor " + curtain.motor.motorSpeed + "; health " + text("LeftPlayerHealth") + " / " + text("RightPlayerHealth"));
 		int tokens = Account.deul_tokens;
 		Console.WriteLine("The computer's puppet falls to the ground");
 		GameObject.FindObjectOfType<AI_PuppetType>().gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(GameObject.Find("Ground")));
-		Console.WriteLine("Game over: \"" + GameObject.Find("TryAgainText").GetComponent<UnityEngine.UI.Text>().text + "\", tokens +" + (Account.deul_tokens - tokens));
-		GameObject.Find("QuitButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Console.WriteLine("Game over: \"" + text("TryAgainText") + "\", tokens +" + (Account.deul_tokens - tokens));
+		click("QuitButton");
 		Engine.Run(0.5f, FRAME);
-		Console.WriteLine("Game mode now " + GameManager.game_mode_type);
 	}
 
 	static void playLocalVersus()
 	{
 		Engine.Run(1f, FRAME);
-		GameObject.Find("ConfirmButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		click("ConfirmButton");
 		Console.WriteLine("Score limit confirmed");
+		New_BaseCharacter left = CharacterManager.new_player_characters[0];
+		New_BaseCharacter right = CharacterManager.new_player_characters[1];
+		for (int shots = 0; shots < 20 && !right.is_dead; shots++)
+		{
+			Engine.Touch(0, new Vector2(100, 100));
+						for (int frame = 0; frame < 60; frame++)
+			{
+				Engine.Frame(FRAME);
+				GameObject bullet = GameObject.Find("Bullet(Clone)");
+				if (bullet != null && Math.Abs(bullet.transform.position.x - right.transform.position.x) < 0.7f)
+				{
+					right.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(bullet));
+					bullet.SendMessage("OnCollisionEnter2D", new Collision2D(right.gameObject));
+					// Nothing slows a body here, so the host stops the knocked-back player where it stands.
+					right.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+					Console.WriteLine("Hit: the right player's health is " + right.health);
+					break;
+				}
+			}
+		}
+		Console.WriteLine("Scores " + text("LeftPlayerScoreText") + " : " + text("RightPlayerScoreText"));
 		Engine.Run(1f, FRAME);
-		Console.WriteLine("The left player touches the screen");
-		Engine.Touch(0, new Vector2(100, 100));
-		Engine.Run(3f, FRAME);
-		GameObject bullet = GameObject.Find("Bullet(Clone)");
-		Console.WriteLine(bullet != null ? "A bullet flies at " + bullet.transform.position : "No bullet in flight");
+		Console.WriteLine("Next round: fresh players " + (CharacterManager.new_player_characters[0] != left));
+		click("QuitButton");
+		Engine.Run(0.5f, FRAME);
 	}
 }

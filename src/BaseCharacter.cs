@@ -16,6 +16,7 @@ public class BaseCharacter : MonoBehaviour
 	protected const int MAXIMUM_HEALTH = 100;
 	public ObscuredBool is_player;
 	public ObscuredBool is_dead;
+	public ObscuredBool is_fighting;
 	public ObscuredInt health = MAXIMUM_HEALTH;
 	public CharacterInfo character_info;
 	public GameObject head;
@@ -57,6 +58,13 @@ public class BaseCharacter : MonoBehaviour
 	public ObscuredInt getHealth()
 	{
 		return health;
+	}
+
+
+	/// <summary> Lets the character fight. </summary>
+	public void activateFight()
+	{
+		is_fighting = true;
 	}
 
 

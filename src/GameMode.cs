@@ -12,7 +12,6 @@ public class GameMode : MonoBehaviour
 {
 	public enum GameModeType
 	{
-		None,
 		PuppetMasters,
 		Tutorial,
 		LocalVersus

@@ -1,13 +1,6 @@
 /// <summary> The old puppet masters mode's player puppet: its death loses the game. </summary>
 public class Player_PuppetMastersGameMode : BaseCharacter
 {
-	public bool is_fighting;
-
-	public void activateFight()
-	{
-		is_fighting = true;
-	}
-
 	protected override void onDeath()
 	{
 		GameManager.game_mode.playerLose();

@@ -17,15 +17,13 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedDeltaTime { get; set; }
 		public static float timeScale { get; set; }
-		public static int frameCount { get; private set; }
-		internal static void reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
+		internal static void reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
 		internal static void advance(float seconds)
 		{
 			unscaledDeltaTime = seconds;
 			unscaledTime += seconds;
 			deltaTime = seconds * timeScale;
 			time += deltaTime;
-			frameCount++;
 		}
 		static Time() { reset(); }
 	}
@@ -104,14 +102,12 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1;
 		public Audio.AudioMixerGroup outputAudioMixerGroup;
 		[NonSerialized] bool playing;
 		[NonSerialized] float started_at;
 		/// <summary> True from Play until the clip's length has passed (always while looping). </summary>
 		public bool isPlaying { get { return playing && clip != null && (loop || Time.unscaledTime - started_at < clip.length); } }
 		public void Play() { playing = true; started_at = Time.unscaledTime; }
-		public void Stop() { playing = false; }
 	}
 
 	public class Renderer : Component
@@ -152,12 +148,10 @@ namespace UnityEngine
 	public struct JointMotor2D
 	{
 		public float motorSpeed;
-		public float maxMotorTorque;
 	}
 	public sealed class SliderJoint2D : Behaviour
 	{
 		public JointMotor2D motor;
-		public bool useMotor = true;
 	}
 
 	public sealed class ParticleSystem : Component

@@ -207,7 +207,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parent_transform; } set { SetParent(value, true); } }
 		public Transform root { get { return parent_transform == null ? this : parent_transform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 

@@ -16,7 +16,6 @@ namespace UnityEngine.Events
 		[NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke()
 		{
 			foreach (KeyValuePair<Object, MethodInfo> p in persistent.ToArray()) p.Value.Invoke(p.Key, null);

@@ -67,7 +67,7 @@ public static class Program
 		for (int shots = 0; shots < 20 && !right.is_dead; shots++)
 		{
 			Engine.Touch(0, new Vector2(100, 100));
-						for (int frame = 0; frame < 60; frame++)
+			for (int frame = 0; frame < 60; frame++)
 			{
 				Engine.Frame(FRAME);
 				GameObject bullet = GameObject.Find("Bullet(Clone)");

@@ -1,13 +1,4 @@
-/// <summary> A computer shooter: when the fight starts it draws the item it holds and aims. </summary>
+/// <summary> A computer shooter: its weapon rolls for jams and draws at the computer's speed. </summary>
 public class AI_ShootingType : New_BaseCharacter
 {
-    public override void activateFight()
-    {
-        base.activateFight();
-        New_HandheldItem handheld_item = GetComponentInChildren<New_HandheldItem>();
-        if (handheld_item != null)
-        {
-            handheld_item.beginAiming();
-        }
-    }
 }

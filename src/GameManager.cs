@@ -11,7 +11,6 @@ using UnityEngine.UI;
 public class GameManager : MonoBehaviour
 {
 	//================================== Instance Variables ==================================//
-	public static GameManager instance;
 	public static GameMode game_mode;
 	public static NewGameMode new_game_mode;
 	public static NewGameMode.GameModeType game_mode_type;
@@ -28,13 +27,6 @@ public class GameManager : MonoBehaviour
 	//================================== Engine Functions ==================================//
 	void Awake()
 	{
-		// Only the first GameManager lives; one in a reloaded first scene removes itself.
-		if( instance != null && instance != this )
-		{
-			Destroy( this.gameObject );
-			return;
-		}
-		instance = this;
 		DontDestroyOnLoad( this.gameObject );
 		game_mode = null;
 		new_game_mode = null;

@@ -33,11 +33,6 @@ public class GameMode : MonoBehaviour
 	protected List<BaseCharacter> character_scripts = new List<BaseCharacter>();
 
 
-	public GameMode()
-	{
-	}
-
-
 	//================================== Engine Functions ==================================//
 	protected virtual void Awake()
 	{

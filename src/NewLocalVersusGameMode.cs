@@ -267,8 +267,10 @@ public class NewLocalVersusGameMode : NewGameMode
 		// A restart plays a new match: rounds and scores count from zero and setup asks for a limit again.
 		current_round = 0;
 		score_limit = 0;
-		overlay_ui.setLeftPlayerScoreText(left_player_score = 0);
-		overlay_ui.setRightPlayerScoreText(right_player_score = 0);
+		left_player_score = 0;
+		right_player_score = 0;
+		overlay_ui.setLeftPlayerScoreText(left_player_score);
+		overlay_ui.setRightPlayerScoreText(right_player_score);
 	}
 
 	protected override void continueGameMode()

@@ -3,8 +3,8 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
-/// Something a character holds and aims. Its grab, launch and aim points are children found by name, or made
-/// at its origin when missing; its aim and recoil goals are poses kept beside the character. The character
+/// Something a character holds and aims. Its grab, launch and aim points are children found by name; its aim
+/// and recoil goals are poses kept beside the character. The character
 /// is the New_BaseCharacter it hangs from.
 /// </summary>
 public abstract class New_HandheldItem : MonoBehaviour
@@ -62,12 +62,12 @@ public abstract class New_HandheldItem : MonoBehaviour
     public virtual void Awake()
     {
         character_script = GetComponentInParent<New_BaseCharacter>();
-        launch_point_game_object = findOrMakePoint("LaunchPoint");
+        launch_point_game_object = GameManager.findGameObjectInChildrenAndSelf(gameObject, "LaunchPoint", true);
         additional_launch_point_game_object = GameManager.findGameObjectInChildrenAndSelf(gameObject, "AdditionalLaunchPoint", true);
-        aim_point_object = findOrMakePoint("AimPoint");
-        close_grab_point_game_object = findOrMakePoint("CloseGrabPoint");
-        far_grab_point_game_object = findOrMakePoint("FarGrabPoint");
-        projectile_waste_spawn_point_game_object = findOrMakePoint("ProjectileWasteSpawnPoint");
+        aim_point_object = GameManager.findGameObjectInChildrenAndSelf(gameObject, "AimPoint", true);
+        close_grab_point_game_object = GameManager.findGameObjectInChildrenAndSelf(gameObject, "CloseGrabPoint", true);
+        far_grab_point_game_object = GameManager.findGameObjectInChildrenAndSelf(gameObject, "FarGrabPoint", true);
+        projectile_waste_spawn_point_game_object = GameManager.findGameObjectInChildrenAndSelf(gameObject, "ProjectileWasteSpawnPoint", true);
         Transform goals_parent = character_script != null ? character_script.transform : null;
         initial_aim_goal_object = makeGoal("InitialAimGoal", goals_parent);
         aim_goal_object = makeGoal("AimGoal", goals_parent);
@@ -75,16 +75,6 @@ public abstract class New_HandheldItem : MonoBehaviour
     }
     public virtual void Start()
     {
-    }
-    protected GameObject findOrMakePoint(string point_name)
-    {
-        GameObject point = GameManager.findGameObjectInChildrenAndSelf(gameObject, point_name, true);
-        if (point == null)
-        {
-            point = new GameObject(point_name);
-            point.transform.SetParent(transform, false);
-        }
-        return point;
     }
     protected GameObject makeGoal(string goal_name, Transform goals_parent)
     {

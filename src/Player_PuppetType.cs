@@ -1,22 +1,9 @@
-using UnityEngine;
-
-/// <summary> The player's puppet in the puppet masters mode: once the fight is on, a touch jerks its strings up. </summary>
+/// <summary> The player's puppet in the puppet masters mode; it waits for the fight like the computer's. </summary>
 public class Player_PuppetType : New_BaseCharacter
 {
-    protected const float STRING_PULL_FORCE = 500f;
-
     protected override void Awake()
     {
         base.Awake();
         input_disabled = true;
-    }
-
-    void Update()
-    {
-        Rigidbody2D body = GetComponent<Rigidbody2D>();
-        if (!input_disabled && !is_dead && body != null && MobileInput.getTouchDown(0))
-        {
-            body.AddForce(Vector2.up * STRING_PULL_FORCE);
-        }
     }
 }

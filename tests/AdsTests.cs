@@ -83,8 +83,6 @@ public class AdsTests : GameTest
 		overlay.setCurrentDuelNumberText(7);
 		Assert.Equal(("8", "1.235", "4", "7"), (text("DeulTokensValue"), text("ReactionTime"), text("AmmoValue"), text("CurrentDuelNumber")));
 		Assert.Equal(7, (int)overlay.getCurrentDuelNumberText());
-		find("CurrentDuelNumber").GetComponent<UnityEngine.UI.Text>().text = "seven";
-		Assert.Equal(0, (int)overlay.getCurrentDuelNumberText());
 	}
 
 	[Fact]

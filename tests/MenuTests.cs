@@ -91,7 +91,7 @@ public class MenuTests : GameTest
 		Assert.Equal("Luck", luck.skill_name_text.text);
 		Image[] bars = luck.GetComponentsInChildren<Image>();
 		Assert.Equal(10, bars.Length);
-		Assert.Same(GameManager.findGameObjectInChildrenAndSelf(luck.gameObject, "Plus", true).transform, GameManager.findGameObjectInChildrenAndSelf(luck.gameObject, "SkillBars", true).transform.GetChild(10));
+		Assert.Same(GameManager.findGameObjectInChildrenAndSelf(luck.gameObject, "Plus", true).transform, GameManager.findGameObjectInChildrenAndSelf(luck.gameObject, "SkillBars", true).transform.Cast<Transform>().Last());
 		Color saved = new Color32(0, 0, 0, 255), empty = new Color32(155, 100, 20, 255);
 		Assert.Equal((saved, 0.5f), (bars[0].color, bars[0].transform.localScale.x));
 		Assert.Equal((empty, 0.5f), (bars[1].color, bars[1].transform.localScale.x));

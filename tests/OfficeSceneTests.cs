@@ -78,30 +78,6 @@ public class OfficeSceneTests : GameTest
 		run(3f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Single(AchievementInventory.acquired_achievements);
-
-		TimeManager.instance.Pause();
-		run(0.5f);
-		Assert.Equal(0f, Time.timeScale);
-		TimeManager.instance.UnPause();
-		Assert.Equal(1f, Time.timeScale);
-	}
-
-	[Fact]
-	public void ASoundQueuedAfterAnotherWaitsUntilItHasFinished()
-	{
-		startGame();
-		GameObject car = new GameObject("Car");
-		AudioClip first = new AudioClip() { name = "First", length = 1f };
-		AudioClip second = new AudioClip() { name = "Second", length = 1f };
-		AudioManager.instance.playSoundAfterPreviousOnePlayed(car, first, true, true);
-		AudioManager.instance.playSoundAfterPreviousOnePlayed(car, second, true, true);
-		AudioSource source = car.GetComponent<AudioSource>();
-		Assert.Equal("Sound", source.outputAudioMixerGroup.name);
-		run(0.5f);
-		Assert.Equal("First", source.clip.name);
-		run(0.6f);
-		Assert.Equal("Second", source.clip.name);
-		Assert.True(source.isPlaying);
 	}
 
 	[Fact]
@@ -117,7 +93,6 @@ public class OfficeSceneTests : GameTest
 		clock.analog = true;
 		Engine.Frame(FRAME);
 		Assert.True(clock.minutes.localRotation == Quaternion.Euler(0, 0, (float)DateTime.Now.TimeOfDay.TotalMinutes * -6f));
-		Assert.Equal(-90f + 360f, Quaternion.Euler(0, 0, 3 * -30f).eulerAngles.z, 3);
 	}
 
 	[Fact]

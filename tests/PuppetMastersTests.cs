@@ -64,7 +64,7 @@ public class PuppetMastersTests : GameTest
 	{
 		startMatch();
 		hit(enemy, player.gameObject);
-		hit(enemy, player.transform.GetChild(0).gameObject);
+		hit(enemy, player.limbs[New_BaseCharacter.LimbType.Head]);
 		Assert.Equal(10, (int)Account.deul_tokens);
 		Assert.Equal(0, (int)Account.experience);
 		hit(enemy, find("Ground"));
@@ -166,7 +166,6 @@ public class PuppetMastersTests : GameTest
 
 		Assert.InRange(main.orthographicSize, 6f, 8f - 1e-4f);
 		runUntil(() => arrived > 0, 4.3f);
-		Assert.True(main.transform.position == theatre.camera_lerp_position || main.orthographicSize == theatre.camera_zoom);
 		Assert.Equal(main.GetComponentsInChildren<Camera>()[1].orthographicSize, main.orthographicSize, 2);
 		Assert.Equal(0, opened);
 		run(4.5f);

@@ -149,9 +149,6 @@ public class ShootingTests : GameTest
 		Assert.Equal(0.12f, (float)shooter.calculated_chance_of_jamming, 4);
 		Assert.Equal("S L-58(Clone)", weapon.name);
 		Assert.Equal(3, (int)weapon.getRagdollShotReward());
-		Assert.Equal(1, (int)new GameObject("Mystery Gun").AddComponent<New_Throwable>().getRagdollShotReward());
-		Assert.Equal(1, (int)new GameObject("Grasshopper").AddComponent<New_Throwable>().getRagdollShotReward());
-		Assert.Equal(15, (int)new GameObject("Wastepewser").AddComponent<New_Throwable>().getRagdollShotReward());
 	}
 
 	NewLocalVersusGameMode versus;

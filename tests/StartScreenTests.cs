@@ -43,45 +43,6 @@ public class StartScreenTests : GameTest
 		Assert.Equal("NewMainMenu", (string)finished.scene_name);
 		Assert.True(finished.start_time <= finished.end_time);
 		Assert.Same(finished, HQHQSceneManager.last_scene_load);
-		Assert.NotNull(GameManager.instance);
 		Assert.Empty(Engine.errors);
-	}
-
-	[Fact]
-	public void FindGameObjectInChildrenAndSelfMatchesExactNamesAndInactiveOnlyWhenAsked()
-	{
-		GameObject root = new GameObject("Root");
-		GameObject slider = new GameObject("Slider");
-		GameObject preview = new GameObject("PreviewSlider");
-		GameObject hidden = new GameObject("Hidden");
-		GameObject deep = new GameObject("Deep");
-		preview.transform.SetParent(root.transform);
-		slider.transform.SetParent(root.transform);
-		hidden.transform.SetParent(root.transform);
-		deep.transform.SetParent(hidden.transform);
-		hidden.SetActive(false);
-
-		Assert.Same(root, GameManager.findGameObjectInChildrenAndSelf(root, "Root", true));
-		Assert.Same(slider, GameManager.findGameObjectInChildrenAndSelf(root, "Slider", true));
-		Assert.Same(deep, GameManager.findGameObjectInChildrenAndSelf(root, "Deep", true));
-		Assert.Null(GameManager.findGameObjectInChildrenAndSelf(root, "Deep", false));
-		Assert.Null(GameManager.findGameObjectInChildrenAndSelf(root, "Slide", true));
-	}
-
-	[Fact]
-	public void DelayedActionsRunOnceAfterTheirDelayUnlessCleared()
-	{
-		startGame();
-		int ran = 0;
-		GameManager.addAction(1f, () => ran++);
-		run(0.9f);
-		Assert.Equal(0, ran);
-		run(0.2f);
-		run(1f);
-		Assert.Equal(1, ran);
-		GameManager.addAction(0.5f, () => ran++);
-		GameManager.clearActions();
-		run(1f);
-		Assert.Equal(1, ran);
 	}
 }

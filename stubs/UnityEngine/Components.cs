@@ -33,7 +33,6 @@ namespace UnityEngine
 		/// <summary> Where log lines go; the console unless the host says otherwise. </summary>
 		public static Action<string> log_handler = Console.WriteLine;
 		public static void Log(object message) { log_handler(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log("Warning: " + message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
@@ -127,11 +126,10 @@ namespace UnityEngine
 	public sealed class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float mass = 1;
 		public bool isKinematic;
 		public CollisionDetectionMode2D collisionDetectionMode;
-		/// <summary> A continuous force for one physics step: the velocity changes by force / mass times the step. </summary>
-		public void AddForce(Vector2 force) { velocity = velocity + force * (Time.fixedDeltaTime / mass); }
+		/// <summary> A continuous force for one physics step on a body of mass 1: the velocity changes by force times the step. </summary>
+		public void AddForce(Vector2 force) { velocity = velocity + force * Time.fixedDeltaTime; }
 	}
 	public class Collider2D : Behaviour { }
 	public sealed class BoxCollider2D : Collider2D
@@ -157,12 +155,10 @@ namespace UnityEngine
 	public sealed class ParticleSystem : Component
 	{
 		[NonSerialized] public int times_played;
-		public bool isPlaying { get { return times_played > 0; } }
 		public void Play() { times_played++; }
 	}
 	public class Animator : Behaviour
 	{
-		[NonSerialized] public string current_state;
-		public void Play(string state_name, int layer, float normalized_time) { current_state = state_name; }
+		public void Play(string state_name, int layer, float normalized_time) { }
 	}
 }

@@ -59,7 +59,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool keep_on_load;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -173,7 +172,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-		public void SendMessage(string method_name, object value) { game_object.SendMessage(method_name, value); }
 	}
 
 	public class Behaviour : Component
@@ -205,9 +203,8 @@ namespace UnityEngine
 		[NonSerialized] internal Transform parent_transform;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
 
-		public Transform parent { get { return parent_transform; } set { SetParent(value, true); } }
+		public Transform parent { get { return parent_transform; } }
 		public Transform root { get { return parent_transform == null ? this : parent_transform.root; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 localPosition { get { return local_position; } set { local_position = value; } }
@@ -239,7 +236,6 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
-		public void SetParent(Transform new_parent) { SetParent(new_parent, true); }
 		public void SetParent(Transform new_parent, bool world_position_stays)
 		{
 			Vector3 world_position = position;

@@ -52,7 +52,7 @@ namespace UnityEngine.UI
 {
 	public class Graphic : EventSystems.UIBehaviour
 	{
-		public Color color = Color.white;
+		public Color color = new Color(1, 1, 1);
 	}
 	public class Text : Graphic
 	{
@@ -68,10 +68,9 @@ namespace UnityEngine.UI
 	public class Slider : Selectable
 	{
 		[SerializeField] float slider_value;
-		public float minValue = 0;
 		public float maxValue = 1;
-		/// <summary> Kept between minValue and maxValue. </summary>
-		public float value { get { return slider_value; } set { slider_value = Mathf.Clamp(value, minValue, maxValue); } }
+		/// <summary> Kept between 0 and maxValue. </summary>
+		public float value { get { return slider_value; } set { slider_value = Mathf.Clamp(value, 0, maxValue); } }
 	}
 }
 
@@ -97,7 +96,7 @@ namespace UnityEngine.SceneManagement
 		{
 			Engine.unloadScene();
 			active_scene = new Scene { name = scene_name };
-			if (!Engine.buildScene(scene_name)) Debug.LogWarning("Scene '" + scene_name + "' holds nothing here");
+			if (!Engine.buildScene(scene_name)) Debug.Log("Warning: scene '" + scene_name + "' holds nothing here");
 			sceneLoaded?.Invoke(active_scene, LoadSceneMode.Single);
 		}
 	}

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary> The computer's puppet in the puppet masters mode; it reports every other character that hits it. </summary>
+/// <summary> The computer's puppet in the puppet masters mode; alive, it reports every other character that hits it. </summary>
 public class AI_PuppetType : New_BaseCharacter
 {
     protected const string FASHION_ITEMS_OBJECT_NAME = "FashionItems";
@@ -33,7 +33,7 @@ public class AI_PuppetType : New_BaseCharacter
     {
         base.OnCollisionEnter2D(collision);
         New_BaseCharacter other = collision.gameObject.GetComponentInParent<New_BaseCharacter>();
-        if (other != null && other != this && onCollision != null)
+        if (!is_dead && other != null && other != this && onCollision != null)
         {
             onCollision(other);
         }

@@ -178,9 +178,10 @@ public abstract class NewGameMode : MonoBehaviour
     /// <summary> Setup overlay-game ui for the next level/scene. </summary>
     protected virtual void loadNextLevel()
     {
-        // Clearing the flag here stops the watchdog in Update once the next level has really
-        // started loading.
+        // Clearing the flag and the timer here stops the watchdog in Update once the next level
+        // has really started loading, and gives the next ad attempt its full wait.
         has_attempted_to_show_ad = false;
+        next_round_bug_fix_timer = 0;
         // Make Game-related-UI invisible
         if (round_over_ui_object)
         {

@@ -269,6 +269,8 @@ public class SkillUI : MonoBehaviour
 			255 );
 		// Pending points are drawn larger (0.7 x 1.2) than saved or empty points (0.5 x 1).
 		skill_point_image.transform.localScale = new Vector2( 0.7f, 1.2f );
+		// Noted once, so saveSkill draws it as saved.
+		if( !this.floating_skill_point_images.Contains( skill_point_image ) ) this.floating_skill_point_images.Add( skill_point_image );
 	}
 
 
@@ -279,6 +281,7 @@ public class SkillUI : MonoBehaviour
 											   20,
 											   255 );
 		skill_point_image.transform.localScale = new Vector2( 0.5f, 1f );
+		this.floating_skill_point_images.Remove( skill_point_image );
 	}
 
 

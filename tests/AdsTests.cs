@@ -129,19 +129,23 @@ public class AdsTests : GameTest
 		Assert.Equal(0, listener.shown);
 
 		Account.seconds_till_next_ad = 0;
-		call(mode, "triggerContinue");
-		Assert.Equal(1, listener.shown);
-		next_round();
+		for (int ads = 1; ads <= 4; ads++)
+		{
+			call(mode, "triggerContinue");
+			Assert.Equal(ads, listener.shown);
+			next_round();
+			run(0.5f);
+		}
 
 		listener.silent = true;
 		call(mode, "triggerContinue");
-		Assert.Equal(2, listener.shown);
+		Assert.Equal(5, listener.shown);
 		New_BaseCharacter waiting = left();
 		run(2.9f);
 		Assert.Same(waiting, left());
 		next_round();
-		Assert.Equal(2, listener.shown);
-		Assert.Equal(4, (int)(ObscuredInt)getField(mode, "current_round"));
+		Assert.Equal(5, listener.shown);
+		Assert.Equal(7, (int)(ObscuredInt)getField(mode, "current_round"));
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -114,6 +114,9 @@ public class MenuTests : GameTest
 		Assert.Equal(5, (int)adrenaline.current_skill_level);
 		skills.saveSkills();
 		Assert.Equal(5, (int)SkillInventory.owned_skills["Adrenaline"].current_points);
+		Image saved_bar = adrenaline.GetComponentsInChildren<Image>()[4];
+		Assert.Equal((saved, 0.5f, 1f), (saved_bar.color, saved_bar.transform.localScale.x, saved_bar.transform.localScale.y));
+		Assert.Equal((empty, 0.5f), (bars[1].color, bars[1].transform.localScale.x));
 		adrenaline.decreaseSkillPoint_Button();
 		Assert.Equal(5, (int)adrenaline.current_skill_level);
 		Assert.False(skills.has_changes);

@@ -69,6 +69,7 @@ public class PuppetMastersTests : GameTest
 		Assert.Equal(0, (int)Account.experience);
 		hit(enemy, find("Ground"));
 		Assert.True(enemy.is_dead);
+		hit(enemy, player.gameObject);
 		Assert.Equal(110, (int)Account.deul_tokens);
 		Assert.Equal(30, (int)Account.experience);
 		Assert.True(game_over.activeSelf);

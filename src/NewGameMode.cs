@@ -455,6 +455,8 @@ public abstract class NewGameMode : MonoBehaviour
         DeulTokenManager.onDeulTokenCollected -= this.onDeulTokenCollected;
         ExperienceManager.onExperienceEarned -= this.onExperienceEarned;
         Localizer.onFinishedLocalizeAll -= this.onFinishedLocalizeAll;
+        // A fade still under way would call back into this ended mode; the main menu fades in instead.
+        UIManager.fadeInThenCallBack(null);
         // Destroy is deferred to the end of the frame, so goToMainMenu below still runs on this
         // object.
         Destroy(this.gameObject);

@@ -94,6 +94,8 @@ public class NewLocalVersusGameMode : NewGameMode
 	protected override void roundStart()
 	{
 		base.roundStart();
+		// Each round needs two disarms of its own for a draw.
+		should_draw = false;
 	}
 
 	protected override void prepareLevel()
@@ -235,15 +237,16 @@ public class NewLocalVersusGameMode : NewGameMode
 
 	protected override void prepareLevelLoad()
 	{
+		// A knock-out ends one round: a second death or a disarm before the next round starts ends none.
+		if(round_is_over) return;
 		base.prepareLevelLoad();
 	}
 	
 	protected override void roundEnd()
 	{
 		base.roundEnd();
-		// Each ended round counts toward the limit, and the next round needs two disarms for a draw again.
+		// Each ended round counts toward the limit.
 		current_round++;
-		should_draw = false;
 	}
 
 	protected override void saveAllAccountData(ObscuredBool should_save_locally)

@@ -14,6 +14,18 @@ public class New_Player_ShootingType : New_BaseCharacter
     public GameObject handheld_item;
     protected New_HandheldItem handheld_item_script;
 
+    void OnEnable()
+    {
+        // A player standing right of the other turns to face him, so his weapon aims and fires left.
+        foreach (New_Player_ShootingType other in FindObjectsOfType<New_Player_ShootingType>())
+        {
+            if (other.transform.position.x < transform.position.x)
+            {
+                is_mirrored = true;
+            }
+        }
+    }
+
     void Update()
     {
         if (input_disabled || is_dead || has_lost_handheld_item || handheld_item_script == null)

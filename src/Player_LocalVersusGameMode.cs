@@ -16,6 +16,15 @@ public class Player_LocalVersusGameMode : BaseCharacter
 	public GameObject handheld_item;
 	public Weapon handheld_item_script;
 
+	void OnEnable()
+	{
+		// The right player turns to face the left one, so his gun and its launch point are on his left.
+		if( player_position == PlayerPosition.Right )
+		{
+			transform.localScale = new Vector3( -Mathf.Abs( transform.localScale.x ), transform.localScale.y, transform.localScale.z );
+		}
+	}
+
 	void Update()
 	{
 		if( is_dead || handheld_item_script == null )

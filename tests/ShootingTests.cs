@@ -186,9 +186,15 @@ public class ShootingTests : GameTest
 		Assert.Equal(99, (int)left_weapon.current_ammo_count);
 		Assert.Equal(665f + 315f, floatField(left_weapon, "force"), 3);
 		Assert.NotNull(right.GetComponentInChildren<New_Weapon>());
+		Engine.Touch(0, new Vector2(1800, 100));
+		runUntil(() => find("Bullet(Clone)") != null, 1f);
+		Assert.True(find("Bullet(Clone)").GetComponent<Rigidbody2D>().velocity.x < 0);
+		Assert.True(find("Bullet(Clone)").transform.position.x < right.transform.position.x - 1);
 
 		hit(left, shot(100));
-		Assert.Equal("1", text("RightPlayerScoreText"));
+		hit(right, shot(100));
+		Assert.Equal(("1", "1"), (text("LeftPlayerScoreText"), text("RightPlayerScoreText")));
+		hit(left.GetComponentInChildren<New_Weapon>(), shot(10));
 		nextRound();
 		Assert.Equal(1, round);
 		Assert.False(left.is_dead);
@@ -200,23 +206,23 @@ public class ShootingTests : GameTest
 		hit(right.GetComponentInChildren<New_Weapon>(), shot(10));
 		nextRound();
 		Assert.Equal(2, round);
-		Assert.Equal("0", text("LeftPlayerScoreText"));
+		Assert.Equal("1", text("LeftPlayerScoreText"));
 		hit(left.GetComponentInChildren<New_Weapon>(), shot(10));
 		run(1f);
 		Assert.Equal(2, round);
 
 		hit(right, shot(100));
-		Assert.Equal("1", text("LeftPlayerScoreText"));
+		Assert.Equal("2", text("LeftPlayerScoreText"));
 		nextRound();
 		Assert.Equal(3, round);
-		Assert.Equal("Right Player", text("WinnerText"));
+		Assert.Equal("Left Player", text("WinnerText"));
 		Localizer.current_language_name = "Russian";
-		setField(versus, "left_player_score", (ObscuredInt)2);
+		setField(versus, "right_player_score", (ObscuredInt)2);
 		call(versus, "enableGameOverUI");
-		Assert.Equal("Игрок слева", text("WinnerText"));
+		Assert.Equal("Игрок справа", text("WinnerText"));
 		Localizer.current_language_name = "US English";
 		call(versus, "enableGameOverUI");
-		Assert.Equal("Left Player", text("WinnerText"));
+		Assert.Equal("Right Player", text("WinnerText"));
 
 		click("RestartButton");
 		runUntil(() => find("NewLocalVersusGameModeSetupUI(Clone)") != null);
@@ -224,8 +230,13 @@ public class ShootingTests : GameTest
 		Assert.Null(find("NewLocalVersusGameModeGameOverUI(Clone)"));
 		Assert.Equal("0", text("RightPlayerScoreText"));
 		click("ConfirmButton");
+		run(0.5f);
+		hit(left, shot(100));
+		Engine.Frame(FRAME);
 		click("QuitButton");
+		run(1f);
 		Assert.Equal("NewMainMenu", SceneManager.GetActiveScene().name);
+		Assert.Equal(0f, UIManager.fade_image.color.a);
 		Assert.Equal(NewGameMode.GameModeType.None, GameManager.game_mode_type);
 		Assert.Empty(Engine.errors);
 	}

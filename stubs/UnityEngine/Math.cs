@@ -121,6 +121,7 @@ namespace UnityEngine
 	{
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
+		public static float Abs(float value) { return Math.Abs(value); }
 		public static float Clamp01(float value) { return Clamp(value, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float MoveTowards(float current, float target, float max_delta)

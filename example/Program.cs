@@ -1,5 +1,6 @@
 // The host: does the engine's part. It says what each scene holds, loads the first scene and runs frames;
-// with a game mode's name as argument it starts that mode as the main menu would. There is no physics here,
+// with a game mode's name as argument it starts that mode as the main menu would, with an old mode's level
+// name it loads that level. There is no physics here,
 // so the host itself tells a character when a projectile reaches it.
 using System;
 using UnityEngine;
@@ -24,6 +25,11 @@ public static class Program
 		Engine.Touch(0, new Vector2(Screen.width / 2, Screen.height / 2));
 		Engine.Frame(FRAME);
 		if (args.Length == 0) return 0;
+		if (Scenes.all.ContainsKey(args[0]))
+		{
+			playLevel(args[0]);
+			return 0;
+		}
 
 		NewGameMode.GameModeType type = (NewGameMode.GameModeType)Enum.Parse(typeof(NewGameMode.GameModeType), args[0]);
 		Console.WriteLine("Main menu: play " + type);
@@ -40,6 +46,20 @@ public static class Program
 
 	static string text(string object_name) { return GameObject.Find(object_name).GetComponent<Text>().text; }
 	static void click(string object_name) { GameObject.Find(object_name).GetComponent<Button>().onClick.Invoke(); }
+
+	static void playLevel(string level)
+	{
+		HQHQSceneManager.LoadScene(level);
+		if (GameObject.Find("StartButton") != null)
+		{
+			click("StartButton");
+			Console.WriteLine("Start pressed");
+		}
+		Engine.Run(9f, FRAME);
+		Console.WriteLine("Game mode: " + GameManager.game_mode.GetType().Name + ", started " + GameManager.game_mode.isGameStarted());
+		foreach (BaseCharacter character in GameObject.FindObjectsOfType<BaseCharacter>())
+			if (character.enabled) Console.WriteLine("Character: " + character.name + " (" + character.GetType().Name + ") at " + character.transform.position);
+	}
 
 	static void playPuppetMasters()
 	{

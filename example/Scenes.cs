@@ -112,13 +112,16 @@ GameObject Ground tag=Ground
 		damage = 10000
 ";
 
-	public const string BASEMENT = @"
+	public const string SPAWN_POINTS = @"
 GameObject LeftCharacterSpawnPoint
 	Transform
 		local_position = (-5, 0, 0)
 GameObject RightCharacterSpawnPoint
 	Transform
 		local_position = (5, 0, 0)
+";
+
+	public const string BASEMENT = SPAWN_POINTS + @"
 GameObject MainCamera tag=MainCamera
 	Transform
 		local_position = (0, 0, -10)
@@ -156,6 +159,25 @@ GameObject RussiaScene
 		music_track = RussiaMusic 120
 ";
 
+	// The old game modes' levels: each holds its mode, which reloads the level every round.
+	public const string LOCAL_VERSUS_LEVEL = SPAWN_POINTS + @"
+GameObject VersusModeStartIndicator
+	VersusModeStartIndicator
+GameObject LocalVersusGameMode
+	LocalVersusGameMode
+		score_target = 2
+";
+
+	public const string TUTORIAL_LEVEL = SPAWN_POINTS + @"
+GameObject TutorialGameMode
+	TutorialGameMode
+";
+
+	public const string PUPPET_MASTERS_LEVEL = THEATER + @"
+GameObject PuppetMastersGameMode
+	PuppetMastersGameMode
+";
+
 	/// <summary> The scenes by name. </summary>
 	public static readonly Dictionary<string, string> all = new Dictionary<string, string>()
 	{
@@ -164,7 +186,10 @@ GameObject RussiaScene
 		{ "Theater", THEATER },
 		{ "Basement", BASEMENT },
 		{ "Office", OFFICE },
-		{ "Russia", RUSSIA }
+		{ "Russia", RUSSIA },
+		{ "LocalVersusLevel", LOCAL_VERSUS_LEVEL },
+		{ "TutorialLevel", TUTORIAL_LEVEL },
+		{ "PuppetMastersLevel", PUPPET_MASTERS_LEVEL }
 	};
 
 	/// <summary> Tells the engine what every scene holds. </summary>

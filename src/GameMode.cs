@@ -4,9 +4,9 @@ using UnityEngine.SceneManagement;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
-/// Base of the old game modes. The mode is an object added to its level scene once that has loaded: it
-/// registers itself as the GameManager's mode, lives across loads and starts. Every load of its level sets
-/// the level up again: characters spawned, overlay shown. Subclasses fill in the hooks and call base.
+/// Base of the old game modes. The mode is an object of its level scene: it registers itself as the
+/// GameManager's mode, lives across loads and starts. Every load of its level sets the level up: characters
+/// spawned, overlay shown. Subclasses fill in the hooks and call base.
 /// </summary>
 public class GameMode : MonoBehaviour
 {
@@ -36,6 +36,12 @@ public class GameMode : MonoBehaviour
 	//================================== Engine Functions ==================================//
 	protected virtual void Awake()
 	{
+		// Each round reloads the level, and with it the level's mode object: the mode already running stays.
+		if( GameManager.game_mode != null )
+		{
+			Destroy( this.gameObject );
+			return;
+		}
 		GameManager.game_mode = this;
 		DontDestroyOnLoad( this.gameObject );
 		initializeGameMode();
@@ -170,13 +176,12 @@ public class GameMode : MonoBehaviour
 	}
 
 
-	/// <summary> Loads the UI and sets up the level already loaded, which every reload sets up again. </summary>
+	/// <summary> Loads the UI; the level loading now, and every reload of it, is set up once its load ends. </summary>
 	public virtual void initializeGameMode()
 	{
 		loadUI();
 		level_scene_name = SceneManager.GetActiveScene().name;
 		SceneManager.sceneLoaded += onLevelLoaded;
-		setUpLevel();
 	}
 
 

@@ -6,23 +6,12 @@ using Xunit;
 
 public class OldModesTests : GameTest
 {
-	const string DUEL = @"
-GameObject LeftCharacterSpawnPoint
-	Transform
-		local_position = (-5, 0, 0)
-GameObject RightCharacterSpawnPoint
-	Transform
-		local_position = (5, 0, 0)
-GameObject VersusModeStartIndicator
-	VersusModeStartIndicator
-";
-
-	static T addMode<T>(string level, string values = "") where T : GameMode
+	/// <summary> Loads the host's level of an old mode after the start screen, as the game does. </summary>
+	static T startLevel<T>(string level) where T : GameMode
 	{
 		startGame();
-		Engine.RegisterScene("Duel", () => Prefab.Build(DUEL));
-		SceneManager.LoadScene(level);
-		return Prefab.Build("GameObject " + typeof(T).Name + "\n\t" + typeof(T).Name + "\n" + values)[0].GetComponent<T>();
+		HQHQSceneManager.LoadScene(level);
+		return (T)GameManager.game_mode;
 	}
 
 	static Player_LocalVersusGameMode[] players()
@@ -38,9 +27,9 @@ GameObject VersusModeStartIndicator
 	[Fact]
 	public void LocalVersusMatchScoresSurvivorsCallsDrawsAndEndsAtTheTarget()
 	{
-		LocalVersusGameMode mode = addMode<LocalVersusGameMode>("Duel", "\t\tscore_target = 2");
-		Assert.Same(mode, GameManager.game_mode);
-		find("LocalVersusGameModeSetupUI(Clone)").SetActive(false);
+		LocalVersusGameMode mode = startLevel<LocalVersusGameMode>("LocalVersusLevel");
+		Assert.IsType<LocalVersusGameMode>(mode);
+		Assert.False(Object.FindObjectOfType<VersusModeStartIndicator>().game_is_started);
 		Player_LocalVersusGameMode[] pair = players();
 		Assert.Equal(find("LeftCharacterSpawnPoint").transform.position, pair[0].transform.position);
 		Assert.Equal(find("RightCharacterSpawnPoint").transform.position, pair[1].transform.position);
@@ -48,7 +37,9 @@ GameObject VersusModeStartIndicator
 		Assert.True(pair[0].enabled && pair[0].is_player);
 		Assert.Equal(1, (int)mode.current_round);
 		Assert.Equal("0", text("LeftScoreText"));
-		mode.startGameMode();
+		click("StartButton");
+		Assert.Null(find("LocalVersusGameModeSetupUI(Clone)"));
+		Assert.True(mode.isGameStarted() && Object.FindObjectOfType<VersusModeStartIndicator>().game_is_started);
 		Assert.Equal("2", text("TargetScoreText"));
 
 		shoot(0, 100);
@@ -67,6 +58,7 @@ GameObject VersusModeStartIndicator
 		pair = players();
 		Assert.Equal(2, (int)mode.current_round);
 		Assert.False(mode.is_round_over);
+		Assert.Single(Object.FindObjectsOfType<LocalVersusGameMode>());
 		Assert.Null(find("LocalVersusGameModeSetupUI(Clone)"));
 
 		shoot(0, 100);
@@ -80,6 +72,8 @@ GameObject VersusModeStartIndicator
 		Assert.Equal(3, (int)mode.current_round);
 		pair[0].handheld_item_script.has_weapon_jammed = true;
 		shoot(1, 1800);
+		Assert.True(bullet().GetComponent<Rigidbody2D>().velocity.x < 0);
+		Assert.True(bullet().transform.position.x < pair[1].transform.position.x - 0.5f);
 		Engine.Frame(FRAME);
 		Assert.True(mode.is_round_over);
 		Assert.Equal(1, (int)mode.left_player_score + (int)mode.right_player_score);
@@ -120,23 +114,23 @@ GameObject VersusModeStartIndicator
 	[Fact]
 	public void StartIndicatorReadsWhetherTheCurrentModeIsAStartedLocalVersusGame()
 	{
-		LocalVersusGameMode mode = addMode<LocalVersusGameMode>("Duel", "\t\tscore_target = 2");
-		Assert.False(Object.FindObjectOfType<VersusModeStartIndicator>().game_is_started);
-		SceneManager.LoadScene("Duel");
+		LocalVersusGameMode mode = startLevel<LocalVersusGameMode>("LocalVersusLevel");
+		SceneManager.LoadScene("LocalVersusLevel");
 		Assert.False(Object.FindObjectOfType<VersusModeStartIndicator>().game_is_started);
 		mode.startGameMode();
-		SceneManager.LoadScene("Duel");
+		SceneManager.LoadScene("LocalVersusLevel");
 		Assert.True(Object.FindObjectOfType<VersusModeStartIndicator>().game_is_started);
 		mode.quitGameMode();
-		addMode<TutorialGameMode>("Duel");
-		SceneManager.LoadScene("Duel");
+		HQHQSceneManager.LoadScene("TutorialLevel");
+		Assert.True(GameManager.game_mode.isGameStarted());
+		SceneManager.LoadScene("LocalVersusLevel");
 		Assert.False(Object.FindObjectOfType<VersusModeStartIndicator>().game_is_started);
 	}
 
 	[Fact]
 	public void TutorialSpawnsPooliPlayingAndJessicaHiddenThenShowsGameOverAndQuits()
 	{
-		TutorialGameMode mode = addMode<TutorialGameMode>("Duel");
+		TutorialGameMode mode = startLevel<TutorialGameMode>("TutorialLevel");
 		Assert.True(mode.isGameStarted());
 		Player_TutorialGameMode pooli = Object.FindObjectOfType<Player_TutorialGameMode>();
 		Assert.Equal("Pooli(Clone)", pooli.name);
@@ -163,7 +157,7 @@ GameObject VersusModeStartIndicator
 	[Fact]
 	public void OldPuppetMastersRopesFightsStartsWithTheCurtainsAndRetriesOrQuits()
 	{
-		PuppetMastersGameMode mode = addMode<PuppetMastersGameMode>("Theater");
+		PuppetMastersGameMode mode = startLevel<PuppetMastersGameMode>("PuppetMastersLevel");
 		Player_PuppetMastersGameMode player = Object.FindObjectOfType<Player_PuppetMastersGameMode>();
 		AI_PuppetMastersGameMode enemy = Object.FindObjectOfType<AI_PuppetMastersGameMode>();
 		Assert.Single(player.gameObject.GetComponents<BaseCharacter>());
@@ -191,6 +185,7 @@ GameObject VersusModeStartIndicator
 		Assert.Null(find("PuppetMastersGameModeGameOverUI(Clone)"));
 		Engine.Frame(FRAME);
 		Assert.NotSame(enemy, Object.FindObjectOfType<AI_PuppetMastersGameMode>());
+		Assert.Same(mode, Assert.Single(Object.FindObjectsOfType<PuppetMastersGameMode>()));
 		Assert.False(Object.FindObjectOfType<AI_PuppetMastersGameMode>().is_dead);
 		hit(Object.FindObjectOfType<Player_PuppetMastersGameMode>(), find("Ground"));
 		Assert.NotNull(find("PuppetMastersGameModeGameOverUI(Clone)"));

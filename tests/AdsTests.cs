@@ -91,17 +91,17 @@ public class AdsTests : GameTest
 		startGame();
 		SurvivalGameModeRoundOverUI panel = UnityEngine.Object.Instantiate(Resources.Load("SurvivalGameModeRoundOverUI") as GameObject).GetComponent<SurvivalGameModeRoundOverUI>();
 		click("TapToContinueButton");
-		Assert.False(panel.gameObject.activeSelf);
+		Assert.False(panel.gameObject.activeInHierarchy);
 		panel.gameObject.SetActive(true);
 		bool active_in_callback = false;
-		panel.onButtonPress += () => active_in_callback = panel.gameObject.activeSelf;
+		panel.onButtonPress += () => active_in_callback = panel.gameObject.activeInHierarchy;
 		setStatic(typeof(AdManager), "is_showing_ad", (ObscuredBool)true);
 		click("TapToContinueButton");
-		Assert.True(panel.gameObject.activeSelf && !active_in_callback);
+		Assert.True(panel.gameObject.activeInHierarchy && !active_in_callback);
 		setStatic(typeof(AdManager), "is_showing_ad", (ObscuredBool)false);
 		click("TapToContinueButton");
 		Assert.True(active_in_callback);
-		Assert.False(panel.gameObject.activeSelf);
+		Assert.False(panel.gameObject.activeInHierarchy);
 	}
 
 	[Fact]

@@ -105,7 +105,7 @@ public class OldModesTests : GameTest
 		UIManager.enablePauseUI();
 		mode.quitGameMode();
 		Assert.Equal("NewMainMenu", SceneManager.GetActiveScene().name);
-		Assert.False(UIManager.pause_ui.activeSelf);
+		Assert.False(UIManager.pause_ui.activeInHierarchy);
 		Engine.Frame(FRAME);
 		Assert.True(mode == null && GameManager.game_mode == null);
 		Assert.Empty(Engine.errors);
@@ -142,7 +142,7 @@ public class OldModesTests : GameTest
 		Assert.Null(find("Jessica(Clone)"));
 		Assert.Single((List<BaseCharacter>)getField(mode, "player_scripts"));
 		BaseCharacter jessica = Assert.Single((List<BaseCharacter>)getField(mode, "ai_scripts"));
-		Assert.False(jessica.is_player || jessica.gameObject.activeSelf);
+		Assert.False(jessica.is_player || jessica.gameObject.activeInHierarchy);
 		Assert.Equal(find("RightCharacterSpawnPoint").transform.position, jessica.transform.position);
 		Assert.NotNull(find("TutorialGameModeOverlayUI(Clone)"));
 		Assert.Null(find("GameOverUI(Clone)"));
@@ -150,7 +150,7 @@ public class OldModesTests : GameTest
 		Assert.NotNull(find("GameOverUI(Clone)"));
 		UIManager.enablePauseUI();
 		mode.quitGameMode();
-		Assert.False(UIManager.pause_ui.activeSelf);
+		Assert.False(UIManager.pause_ui.activeInHierarchy);
 		Assert.Equal("NewMainMenu", SceneManager.GetActiveScene().name);
 	}
 

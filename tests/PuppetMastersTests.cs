@@ -28,8 +28,8 @@ public class PuppetMastersTests : GameTest
 	{
 		startMatch(false);
 		Assert.Equal(NewGameMode.GameModeType.PuppetMasters, mode.game_mode_type);
-		Assert.True(overlay.activeSelf);
-		Assert.False(game_over.activeSelf);
+		Assert.True(overlay.activeInHierarchy);
+		Assert.False(game_over.activeInHierarchy);
 		Assert.Equal(2f, find("LeftCurtain").GetComponent<SliderJoint2D>().motor.motorSpeed);
 		Assert.True((bool)(CodeStage.AntiCheat.ObscuredTypes.ObscuredBool)getField(mode, "run_has_started"));
 		Assert.True((bool)(CodeStage.AntiCheat.ObscuredTypes.ObscuredBool)getField(mode, "round_has_started"));
@@ -72,7 +72,7 @@ public class PuppetMastersTests : GameTest
 		hit(enemy, player.gameObject);
 		Assert.Equal(110, (int)Account.deul_tokens);
 		Assert.Equal(30, (int)Account.experience);
-		Assert.True(game_over.activeSelf);
+		Assert.True(game_over.activeInHierarchy);
 		Assert.Equal("Well Done! Again?", text("TryAgainText"));
 
 		Localizer.current_language_name = "Russian";
@@ -97,7 +97,7 @@ public class PuppetMastersTests : GameTest
 		startMatch();
 		hit(enemy, find("Ground"));
 		click("RetryButton");
-		Assert.False(game_over.activeSelf);
+		Assert.False(game_over.activeInHierarchy);
 		Assert.Contains("\"deul_tokens\":\"100\"", File.ReadAllText(PlayerDatabase.save_file_path));
 		Assert.Contains("\"experience\":\"30\"", File.ReadAllText(PlayerDatabase.save_file_path));
 		Assert.Null(GameServer.saved_account_data);

@@ -4,8 +4,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Something a character holds and aims. Its grab, launch and aim points are children found by name; its aim
-/// and recoil goals are poses kept beside the character. The character
-/// is the New_BaseCharacter it hangs from.
+/// and recoil goals are poses kept beside the character. The character is the New_BaseCharacter it hangs from.
 /// </summary>
 public abstract class New_HandheldItem : MonoBehaviour
 {

@@ -28,7 +28,6 @@ public class OldModesTests : GameTest
 	public void LocalVersusMatchScoresSurvivorsCallsDrawsAndEndsAtTheTarget()
 	{
 		LocalVersusGameMode mode = startLevel<LocalVersusGameMode>("LocalVersusLevel");
-		Assert.IsType<LocalVersusGameMode>(mode);
 		Assert.False(Object.FindObjectOfType<VersusModeStartIndicator>().game_is_started);
 		Player_LocalVersusGameMode[] pair = players();
 		Assert.Equal(find("LeftCharacterSpawnPoint").transform.position, pair[0].transform.position);

@@ -237,11 +237,11 @@ public class AdManager : MonoBehaviour, IInterstitialAdListener, IRewardedVideoA
 	{
 		if (Application.internetReachability == NetworkReachability.NotReachable)
 		{
-			// Failure callbacks here are not cleared, unlike in the SDK handlers, so they can run
-			// again on a later failure.
+			// Cleared after running, as in the SDK handlers, so a later failure does not run it again.
 			if (onAdFailedCallback != null)
 			{
 				onAdFailedCallback();
+				onAdFailedCallback = null;
 			}
 			else
 			{
@@ -261,6 +261,7 @@ public class AdManager : MonoBehaviour, IInterstitialAdListener, IRewardedVideoA
 			if (onAdFailedCallback != null)
 			{
 				onAdFailedCallback();
+				onAdFailedCallback = null;
 			}
 			else
 			{

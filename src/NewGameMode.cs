@@ -156,8 +156,7 @@ public abstract class NewGameMode : MonoBehaviour
                 Debug.Log("Ad Error!");
                 has_attempted_to_show_ad = false;
                 next_round_bug_fix_timer = 0;
-                // prepareLevelLoad also runs if an ad callback arrives after this, so the round
-                // can end and the next level load twice.
+                // An ad callback that arrives after this finds the flag cleared and does nothing.
                 prepareLevelLoad();
             }
         }
@@ -303,9 +302,11 @@ public abstract class NewGameMode : MonoBehaviour
             // gap is measured from about now.
             initial_ad_timer = new DateTime();
             has_attempted_to_show_ad = true;
-            // The same method is passed for both callbacks, so the next level loads whether the ad
-            // completes or fails.
-            AdManager.displayInterstitial(this.prepareLevelLoad, this.prepareLevelLoad);
+            // The same step is passed for both callbacks, so the next level loads whether the ad
+            // completes or fails. It clears the flag first, so neither the watchdog nor a late
+            // callback loads it a second time.
+            Action on_ad_over = () => { if (has_attempted_to_show_ad) { has_attempted_to_show_ad = false; prepareLevelLoad(); } };
+            AdManager.displayInterstitial(() => on_ad_over(), () => on_ad_over());
         }
     }
     /// <summary> Cleans up the level. </summary>
@@ -343,11 +344,11 @@ public abstract class NewGameMode : MonoBehaviour
     /// <summary> Processes the callback object. </summary>
     protected void processAllAccountDataCallback(PlayerDatabaseUtils.ObscuredResponseError[] errors, ObscuredString[] actions)
     {
-        // Both message strings are built but never used. Only the game_mode_is_over branch below
-        // has any effect.
+        // A failed save is shown to the player; the action message is built but never used.
         if (errors.Length > 0)
         {
             ObscuredString error_message = PlayerDatabaseUtils.getConcatenatedErrors(errors);
+            UIManager.enableMessageWindow(error_message);
         }
         else
         {

@@ -112,6 +112,7 @@ public class NewSkillsUI : MonoBehaviour
         if (errors.Length > 0)
         {
             ObscuredString concate_error = PlayerDatabaseUtils.getConcatenatedErrors(errors);
+            UIManager.enableMessageWindow(concate_error);
         }
         else
         {

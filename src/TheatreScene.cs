@@ -131,9 +131,8 @@ public class TheatreScene : GameModeScene {
 		if (camera_main.orthographicSize == camera_zoom) {
 			is_camera_done_zooming = true;
 		}
-		// Either finishing flag is enough, and this fires on every frame until both are set, so
-		// listeners and the fight activation may run repeatedly.
-		if (is_camera_done_lerping || is_camera_done_zooming) {
+		// Fires once, on the frame both the move and the zoom are done; Update calls this no more after.
+		if (is_camera_done_lerping && is_camera_done_zooming) {
 			if (puppet_masters_game_mode != null) {
 				puppet_masters_game_mode.activateFight();
 			}

@@ -144,6 +144,8 @@ public class AdsTests : GameTest
 		run(2.9f);
 		Assert.Same(waiting, left());
 		next_round();
+		AdManager.instance.onInterstitialClosed();
+		run(1f);
 		Assert.Equal(5, listener.shown);
 		Assert.Equal(7, (int)(ObscuredInt)getField(mode, "current_round"));
 		Assert.Empty(Engine.errors);

@@ -72,6 +72,15 @@ public class MenuTests : GameTest
 		skills.SetActive(false);
 		Assert.Equal(saves, GameServer.save_count);
 		Assert.Equal(9, (int)SkillInventory.owned_skills["Luck"].current_points);
+
+		Application.persistentDataPath = System.IO.Path.GetTempFileName();
+		Engine.Frame(FRAME);
+		skills.SetActive(true);
+		press(skills.GetComponentsInChildren<NewSkillUI>()[2], "PlusButton");
+		Engine.Frame(FRAME);
+		skills.SetActive(false);
+		Assert.NotEmpty(GameManager.findGameObjectInChildrenAndSelf(find("MessageWindow(Clone)"), "MessageText", true).GetComponent<Text>().text);
+		Assert.False(find("RequestUI") != null);
 		Assert.Empty(Engine.errors);
 	}
 

@@ -166,11 +166,12 @@ public class OldModesTests : GameTest
 		Assert.Equal(10, ropes.Length);
 		Assert.Contains(ropes, rope => rope.rope_end == enemy.front_ankle.transform);
 		Assert.Equal("", text("LeftPlayerHealth"));
-		runUntil(() => player.is_fighting, 4.3f);
-		Assert.True(enemy.is_fighting);
-		Assert.False(mode.isGameStarted());
-		run(4.5f);
+		run(4.2f);
+		Assert.False(mode.isGameStarted() || player.is_fighting);
+		run(0.3f);
 		Assert.True(mode.isGameStarted());
+		runUntil(() => player.is_fighting, 1f);
+		Assert.True(enemy.is_fighting);
 		Assert.Null(find("StartMessageText"));
 		enemy.health = 70;
 		Engine.Frame(FRAME);

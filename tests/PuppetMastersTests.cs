@@ -44,8 +44,6 @@ public class PuppetMastersTests : GameTest
 		Assert.Same(enemy, CharacterManager.new_ai_characters[0]);
 		Assert.True(player.input_disabled && enemy.input_disabled);
 
-		runUntil(() => !player.input_disabled, 4.3f);
-		Assert.False(enemy.input_disabled);
 		Assert.Equal("Get Ready!", text("StartMessageText"));
 		Assert.Equal("", text("LeftPlayerHealth"));
 		run(4.5f);
@@ -56,6 +54,9 @@ public class PuppetMastersTests : GameTest
 		Assert.Null(find("StartMessageText"));
 		Assert.Equal("100", text("LeftPlayerHealth"));
 		Assert.Equal("100", text("RightPlayerHealth"));
+		Assert.True(player.input_disabled);
+		runUntil(() => !player.input_disabled, 1f);
+		Assert.False(enemy.input_disabled);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -117,7 +118,9 @@ public class PuppetMastersTests : GameTest
 		bool saved_before_menu = false;
 		HQHQSceneManager.onSceneFinishedLoading += load => saved_before_menu = GameServer.saved_account_data != null && Time.timeScale == 1f;
 		GameObject old_overlay = overlay;
+		Application.persistentDataPath = Path.GetTempFileName();
 		click("QuitButton");
+		Assert.NotEmpty(GameManager.findGameObjectInChildrenAndSelf(find("MessageWindow(Clone)"), "MessageText", true).GetComponent<UnityEngine.UI.Text>().text);
 		Assert.True(saved_before_menu);
 		Assert.Equal("100", GameServer.saved_account_data["deul_tokens"]);
 		Assert.False(find("RequestUI") != null);
@@ -166,14 +169,15 @@ public class PuppetMastersTests : GameTest
 		Assert.Equal(10, Object.FindObjectsOfType<RopeController>().Length);
 
 		Assert.InRange(main.orthographicSize, 6f, 8f - 1e-4f);
-		runUntil(() => arrived > 0, 4.3f);
-		Assert.Equal(main.GetComponentsInChildren<Camera>()[1].orthographicSize, main.orthographicSize, 2);
-		Assert.Equal(0, opened);
-		run(4.5f);
+		run(4.2f);
+		Assert.Equal((0, 0), (arrived, opened));
+		run(0.3f);
 		Assert.Equal(1, opened);
 		Assert.Equal(0f, curtain.motor.motorSpeed);
+		runUntil(() => arrived > 0, 1f);
+		Assert.Equal((6f, 6f), (main.orthographicSize, main.GetComponentsInChildren<Camera>()[1].orthographicSize));
 		run(1f);
-		Assert.Equal(1, opened);
+		Assert.Equal((1, 1), (arrived, opened));
 	}
 
 	[Fact]

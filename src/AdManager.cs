@@ -274,7 +274,7 @@ public class AdManager : MonoBehaviour, IInterstitialAdListener, IRewardedVideoA
 	{
 		ObscuredString message;
 
-		if (Localizer.current_language_name == (ObscuredString)"Russian")
+		if (Localizer.current_language_name == "Russian")
 		{
 			message = "Невозможно подключиться для загрузки рекламы.";
 		}

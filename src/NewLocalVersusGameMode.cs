@@ -41,19 +41,19 @@ public class NewLocalVersusGameMode : NewGameMode
 	{
 		base.loadUI();
 
-		overlay_ui_object = Instantiate(Resources.Load("NewLocalVersusGameModeOverlayUI") as GameObject) as GameObject;
+		overlay_ui_object = Instantiate(Resources.Load("NewLocalVersusGameModeOverlayUI") as GameObject);
 		overlay_ui_object.SetActive(false);
 		overlay_ui = overlay_ui_object.GetComponent<NewLocalVersusGameModeOverlayUI>();
 		// Quitting from either the overlay or the game over screen ends the game mode.
 		overlay_ui.onQuit += endGameMode;
 
-		run_over_ui_object = Instantiate(Resources.Load("NewLocalVersusGameModeGameOverUI") as GameObject) as GameObject;
+		run_over_ui_object = Instantiate(Resources.Load("NewLocalVersusGameModeGameOverUI") as GameObject);
 		run_over_ui_object.SetActive(false);
 		game_over_ui = run_over_ui_object.GetComponent<NewLocalVersusGameModeGameOverUI>();
 		game_over_ui.onQuit += endGameMode;
 		game_over_ui.onRestart += restartGameMode;
 
-		GameObject temp_setup_ui = Instantiate(Resources.Load("NewLocalVersusGameModeSetupUI") as GameObject) as GameObject;
+		GameObject temp_setup_ui = Instantiate(Resources.Load("NewLocalVersusGameModeSetupUI") as GameObject);
 		temp_setup_ui.SetActive(false);
 		setup_ui = temp_setup_ui.GetComponent<NewLocalVersusGameModeSetupUI>();
 		// Score limit comes only from the setup screen; until confirmed it stays 0.

@@ -143,7 +143,7 @@ public class NewPuppetMastersGameMode : NewGameMode
         // Character lists are cleared before spawning, so each round starts with exactly one
         // player and one AI.
         CharacterManager.clearCharacterScripts();
-        GameObject player_character = (GameObject)Instantiate(CharacterInventory.current_owned_character_prefab);
+        GameObject player_character = Instantiate(CharacterInventory.current_owned_character_prefab);
         // Existing behaviours are stripped from the prefab copies so that only the puppet scripts
         // added below drive them.
         CharacterManager.clearAllScriptsFromCharacter(player_character);
@@ -156,7 +156,7 @@ public class NewPuppetMastersGameMode : NewGameMode
         // Picks a uniformly random unlocked name. Range with int arguments excludes the upper
         // bound, so the index stays valid. With an empty list, the index is out of range and this
         // throws. The name must also be a loadable resource.
-        string key = (string)CharacterInventory.getUnlockedCharactersNames()[UnityEngine.Random.Range(0, CharacterInventory.getUnlockedCharactersNames().Count)];
+        string key = CharacterInventory.getUnlockedCharactersNames()[UnityEngine.Random.Range(0, CharacterInventory.getUnlockedCharactersNames().Count)];
         GameObject ai_character = Instantiate(Resources.Load(key) as GameObject);
         CharacterManager.clearAllScriptsFromCharacter(ai_character);
         this.enemy_script = ai_character.AddComponent<AI_PuppetType>();

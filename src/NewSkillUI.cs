@@ -135,13 +135,13 @@ public class NewSkillUI : MonoBehaviour
     private void plus_Button()
     {
         // Needs at least one unspent point in the shared pool.
-        if ((int)new_skills_ui.available_points < 1)
+        if (new_skills_ui.available_points < 1)
         {
             return;
         }
 
         // The cap comes from skill_definitions rather than the placeholder's max_skill.
-        if ((int)skill_placeholder.current_skill >= (int)SkillInventory.skill_definitions[skill_placeholder.name].max_points)
+        if (skill_placeholder.current_skill >= SkillInventory.skill_definitions[skill_placeholder.name].max_points)
         {
             return;
         }
@@ -160,12 +160,12 @@ public class NewSkillUI : MonoBehaviour
     {
         // Points cannot drop below the saved value, so only points added in this session can be
         // taken back.
-        if ((int)skill_placeholder.current_skill <= (int)SkillInventory.owned_skills[skill_placeholder.name].current_points)
+        if (skill_placeholder.current_skill <= SkillInventory.owned_skills[skill_placeholder.name].current_points)
         {
             return;
         }
 
-        if ((int)skill_placeholder.current_skill < 1)
+        if (skill_placeholder.current_skill < 1)
         {
             return;
         }

@@ -81,7 +81,7 @@ public class NewSkillsUI : MonoBehaviour
                 continue;
             }
 
-            GameObject new_skill_ui = (GameObject)Instantiate(skill_ui_prefab);
+            GameObject new_skill_ui = Instantiate(skill_ui_prefab);
             new_skill_ui.transform.SetParent(this.gameObject.transform, false);
             // Assumes every defined skill has an entry in owned_skills; a missing one throws here.
             new_skill_ui.GetComponent<NewSkillUI>().setSkillPlaceholder(entry.Value.name, entry.Value.description, entry.Value.max_points, SkillInventory.owned_skills[entry.Value.name].current_points);

@@ -85,7 +85,7 @@ public class NewSurvivalGameModeOverlayUI : MonoBehaviour
 	public ObscuredInt getCurrentDuelNumberText()
 	{
 		// Reads the number back from the text, giving 0 when the text is not a number.
-		return ( ObscuredInt )Extensions.ToInt32( this.current_duel_number_text.text, 0 );
+		return Extensions.ToInt32( this.current_duel_number_text.text, 0 );
 	}
 
 	public void increaseDeulTokensNumberText( ObscuredInt the_amount_of_increase )

@@ -96,7 +96,7 @@ public abstract class New_Weapon : New_HandheldItem {
             transform.eulerAngles = new Vector3(0, 0, 270);
             // The weapon starts hanging straight down, one radius below the back shoulder, before
             // the IK pose is applied.
-            transform.position = new Vector2(character_script.limbs[New_BaseCharacter.LimbType.BackShoulder].transform.position.x, character_script.limbs[New_BaseCharacter.LimbType.BackShoulder].transform.position.y - (float) radius);
+            transform.position = new Vector2(character_script.limbs[New_BaseCharacter.LimbType.BackShoulder].transform.position.x, character_script.limbs[New_BaseCharacter.LimbType.BackShoulder].transform.position.y - radius);
             character_script.turnOnIKs();
             moveCharacterIKAndBones();
             if (character_script is AI_ShootingType) {
@@ -122,7 +122,7 @@ public abstract class New_Weapon : New_HandheldItem {
             return;
         }
         // The fire-rate timer counts down every frame. aim() fires only once it is below zero.
-        firerate_timer = (ObscuredFloat) firerate_timer - Time.deltaTime;
+        firerate_timer = firerate_timer - Time.deltaTime;
         if (muzzle_flash_light) {
             // The muzzle flash is turned off each frame, so a shot lights it for a single frame
             // only.
@@ -359,11 +359,11 @@ public abstract class New_Weapon : New_HandheldItem {
         // Position and rotation ease from the initial pose to the aim pose over the draw duration.
         // The ratio passes 1 once the draw is finished.
         transform.position = Vector3.Lerp(initial_aim_goal_object.transform.position, aim_goal_object.transform.position,
-            (ObscuredFloat) current_aim_time / character_script.calculated_draw_duration);
+            current_aim_time / character_script.calculated_draw_duration);
         transform.rotation = Quaternion.Lerp(initial_aim_goal_object.transform.rotation, aim_goal_object.transform.rotation,
-            (ObscuredFloat) current_aim_time / character_script.calculated_draw_duration);
+            current_aim_time / character_script.calculated_draw_duration);
         // A shot needs both the draw to be complete and the fire-rate cooldown to be expired.
-        if (((ObscuredFloat) current_aim_time / character_script.calculated_draw_duration) >= 1 && firerate_timer < 0) {
+        if ((current_aim_time / character_script.calculated_draw_duration) >= 1 && firerate_timer < 0) {
             firerate_timer = fire_rate;
             is_aiming = false;            
             launchProjectile();
@@ -409,15 +409,15 @@ public abstract class New_Weapon : New_HandheldItem {
         // therefore eases toward the aim pose rather than moving linearly.
         initial_recoil_goal_object.transform.rotation = transform.rotation;
         initial_recoil_goal_object.transform.position = transform.position;
-        if (((ObscuredFloat) current_recoil_time / recoil_duration) >= 1) {
+        if ((current_recoil_time / recoil_duration) >= 1) {
             is_recoil_done = true;
             transform.position = aim_goal_object.transform.position;
             transform.rotation = aim_goal_object.transform.rotation;
         } else {
             transform.position = Vector3.Lerp(initial_recoil_goal_object.transform.position, aim_goal_object.transform.position,
-                (ObscuredFloat) current_recoil_time / recoil_duration);
+                current_recoil_time / recoil_duration);
             transform.rotation = Quaternion.Lerp(initial_recoil_goal_object.transform.rotation, aim_goal_object.transform.rotation,
-                (ObscuredFloat) current_recoil_time / recoil_duration);
+                current_recoil_time / recoil_duration);
         }
 
     }

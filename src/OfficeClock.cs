@@ -17,7 +17,7 @@ public class OfficeClock : MonoBehaviour {
 			hours.localRotation = Quaternion.Euler(0f, 0f, (float)(timespan.TotalHours) * -OfficeClock.hours_to_degrees);
 			minutes.localRotation = Quaternion.Euler(0f, 0f, (float)(timespan.TotalMinutes) * -OfficeClock.minutes_to_degrees);
 			// The seconds hand is optional; only the hours and minutes hands are required.
-			if ((bool) seconds) {
+			if (seconds) {
 				seconds.localRotation = Quaternion.Euler(0f, 0f, (float)(timespan.TotalSeconds) * -OfficeClock.seconds_to_degrees);
 			}
 		} else {
@@ -25,7 +25,7 @@ public class OfficeClock : MonoBehaviour {
 			// Whole units only, so hands jump; 3:30 puts the hour hand at exactly -90 degrees.
 			hours.localRotation = Quaternion.Euler(0f, 0f, time.Hour * -OfficeClock.hours_to_degrees);
 			minutes.localRotation = Quaternion.Euler(0f, 0f, time.Minute * -OfficeClock.minutes_to_degrees);
-			if ((bool) seconds) {
+			if (seconds) {
 				seconds.localRotation = Quaternion.Euler(0f, 0f, time.Second * -OfficeClock.seconds_to_degrees);
 			}
 		}

@@ -193,9 +193,9 @@ public abstract class NewGameMode : MonoBehaviour
 
     #region Event Responses
     /// <summary> Called when a scene is loaded. </summary>
-    /// <param name="a">The level index in the load. </param>
-    /// <param name="b">The load scene mode additive or single. </param>
-    protected virtual void onSceneLoad(Scene a, LoadSceneMode b)
+    /// <param name="scene">The scene that was loaded. </param>
+    /// <param name="load_scene_mode">The load scene mode additive or single. </param>
+    protected virtual void onSceneLoad(Scene scene, LoadSceneMode load_scene_mode)
     {
         // Fires on every scene load, including ones not started by this mode, until
         // cleanUpGameMode unhooks it.

@@ -53,9 +53,9 @@ public class NewLocalVersusGameMode : NewGameMode
 		game_over_ui.onQuit += endGameMode;
 		game_over_ui.onRestart += restartGameMode;
 
-		GameObject temp_setup_ui = Instantiate(Resources.Load("NewLocalVersusGameModeSetupUI") as GameObject);
-		temp_setup_ui.SetActive(false);
-		setup_ui = temp_setup_ui.GetComponent<NewLocalVersusGameModeSetupUI>();
+		GameObject setup_ui_object = Instantiate(Resources.Load("NewLocalVersusGameModeSetupUI") as GameObject);
+		setup_ui_object.SetActive(false);
+		setup_ui = setup_ui_object.GetComponent<NewLocalVersusGameModeSetupUI>();
 		// Score limit comes only from the setup screen; until confirmed it stays 0.
 		setup_ui.onConfirm += setScoreLimit;
 	}
@@ -74,9 +74,9 @@ public class NewLocalVersusGameMode : NewGameMode
 		HQHQSceneManager.LoadScene("Basement");
 	}
 	
-	protected override void onSceneLoad(Scene a, LoadSceneMode b)
+	protected override void onSceneLoad(Scene scene, LoadSceneMode load_scene_mode)
 	{
-		base.onSceneLoad(a, b);
+		base.onSceneLoad(scene, load_scene_mode);
 		
 		enableOverlayUI();
 	}

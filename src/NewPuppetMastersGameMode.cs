@@ -59,11 +59,11 @@ public class NewPuppetMastersGameMode : NewGameMode
 
     #region EVENT RESPONSES
     /// <summary> Called when scene starts loading. </summary>
-    /// <param name="a"> The scene that was loaded. </param>
-    /// <param name="b"> The scene load mode that was responded. </param>
-    protected override void onSceneLoad(Scene a, LoadSceneMode b)
+    /// <param name="scene"> The scene that was loaded. </param>
+    /// <param name="load_scene_mode"> The scene load mode that was responded. </param>
+    protected override void onSceneLoad(Scene scene, LoadSceneMode load_scene_mode)
     {
-        base.onSceneLoad(a, b);
+        base.onSceneLoad(scene, load_scene_mode);
         // The scene must contain an object named TheatreSceneScript with a TheatreScene component,
         // or this throws.
         TheatreScene theatre_scene_script = GameObject.Find("TheatreSceneScript").GetComponent<TheatreScene>();

@@ -158,10 +158,10 @@ public abstract class New_Weapon : New_HandheldItem {
         ObscuredFloat the_projectile_speed_skill_float = the_projectile_speed_skill;
         ObscuredFloat the_maximum_speed_skill_float = the_maximum_projectile_speed_skill;
         ObscuredFloat the_projectile_speed_skill_decimal = the_projectile_speed_skill_float / the_maximum_speed_skill_float;
-        ObscuredFloat total_projectile_knockback_force = MAXIMUM_PROJECTILE_SPEED - MINIMUM_PROJECTILE_SPEED;
+        ObscuredFloat total_projectile_speed = MAXIMUM_PROJECTILE_SPEED - MINIMUM_PROJECTILE_SPEED;
         // The speed scales the same way as knockback, from 350 to 980. Skill 3 of 10 gives 350 +
         // 630 * 0.3 = 539.
-        projectile_speed += total_projectile_knockback_force * the_projectile_speed_skill_decimal;
+        projectile_speed += total_projectile_speed * the_projectile_speed_skill_decimal;
     }
 
     protected virtual void adjustFireRate(ObscuredFloat the_maximum_fire_rate_duration, ObscuredFloat the_minimum_fire_rate_duration, ObscuredInt the_fire_rate_skill, ObscuredInt the_maximum_fire_rate_skill) {

@@ -36,7 +36,7 @@ public class TheatreScene : GameModeScene {
 	public CurtainsEvent onCurtainsFinishedOpening;
 
 	protected PuppetMastersGameMode puppet_masters_game_mode;
-	protected NewPuppetMastersGameMode new_pupper_masters_game_mode;
+	protected NewPuppetMastersGameMode new_puppet_masters_game_mode;
 
 	//setup logic flags
 	protected ObscuredBool ropes_added;
@@ -73,7 +73,7 @@ public class TheatreScene : GameModeScene {
 	public void Start()	{
 		AudioManager.instance.changeMusic(music);
 		puppet_masters_game_mode = GameManager.game_mode as PuppetMastersGameMode;
-		new_pupper_masters_game_mode = GameManager.new_game_mode as NewPuppetMastersGameMode;
+		new_puppet_masters_game_mode = GameManager.new_game_mode as NewPuppetMastersGameMode;
 		camera_main = Camera.main;
 		start_time = Time.time;
 		// Both the zoom and move fractions divide by this; if the camera already starts at the
@@ -84,12 +84,12 @@ public class TheatreScene : GameModeScene {
 	public void Update() {
 		// Runs every frame until both fighters exist, then only once.
 		addRopes ();
-		ObscuredFloat dist_covered = (Time.time - start_time);
+		ObscuredFloat time_since_start = (Time.time - start_time);
 		if (!is_camera_done_lerping || !is_camera_done_zooming) {
 			cameraZoomAndLerp ();	
 		}
 		// The curtains stop after 4.4 seconds of scene time, regardless of the camera.
-		if (dist_covered > 4.4f) {
+		if (time_since_start > 4.4f) {
 			stopCurtains();
 		}
 	}
@@ -117,14 +117,14 @@ public class TheatreScene : GameModeScene {
 	private void cameraZoomAndLerp() {
 		// The fraction grows with time, so each frame's lerp step gets larger; with speed 0.2 and
 		// a journey of 10, it reaches 1 after 50 seconds and the values snap to the targets.
-		ObscuredFloat dist_covered = (Time.time - start_time) * camera_zoom_speed;
-		ObscuredFloat revised_dist_covered = (Time.time - start_time) * camera_lerp_speed;
-		camera_main.orthographicSize = Mathf.Lerp(camera_main.orthographicSize, camera_zoom, dist_covered / journey_length);
+		ObscuredFloat zoom_dist_covered = (Time.time - start_time) * camera_zoom_speed;
+		ObscuredFloat lerp_dist_covered = (Time.time - start_time) * camera_lerp_speed;
+		camera_main.orthographicSize = Mathf.Lerp(camera_main.orthographicSize, camera_zoom, zoom_dist_covered / journey_length);
 		// Uses the just-updated main size as the start, so the second camera is stepped one extra
 		// time and can lead the main one; this needs at least one child camera besides the main
 		// one.
-		camera_main.GetComponentsInChildren<Camera>()[1].orthographicSize = Mathf.Lerp(camera_main.orthographicSize, camera_zoom, dist_covered / journey_length);
-		camera_main.transform.position = Vector3.Lerp(camera_main.transform.position, camera_lerp_position, revised_dist_covered / journey_length);
+		camera_main.GetComponentsInChildren<Camera>()[1].orthographicSize = Mathf.Lerp(camera_main.orthographicSize, camera_zoom, zoom_dist_covered / journey_length);
+		camera_main.transform.position = Vector3.Lerp(camera_main.transform.position, camera_lerp_position, lerp_dist_covered / journey_length);
 		if (camera_main.transform.position == camera_lerp_position) {
 			is_camera_done_lerping = true;
 		}

@@ -211,7 +211,7 @@ public class AdManager : MonoBehaviour, IInterstitialAdListener, IRewardedVideoA
 		onAdClosedCallback = on_ad_closed_callback;
 		onAdFailedCallback = on_ad_failed_callback;
 
-		instance.displayAd(3);
+		instance.displayAd(Appodeal.INTERSTITIAL);
 	}
 
 	public static void displayRewardedVideo(OnAdClosedCallback on_ad_closed_callback, OnAdFailedCallback on_ad_failed_callback)
@@ -221,7 +221,7 @@ public class AdManager : MonoBehaviour, IInterstitialAdListener, IRewardedVideoA
 		onAdClosedCallback = on_ad_closed_callback;
 		onAdFailedCallback = on_ad_failed_callback;
 
-		instance.displayAd(128);
+		instance.displayAd(Appodeal.REWARDED_VIDEO);
 	}
 
 	public static void demoDisplayRewardedVideo(OnAdLoadedCallback on_ad_loaded_callback, OnAdFailedCallback on_ad_failed_callback)
@@ -230,7 +230,7 @@ public class AdManager : MonoBehaviour, IInterstitialAdListener, IRewardedVideoA
 		onAdClosedCallback = null;
 		onAdFailedCallback = on_ad_failed_callback;
 
-		instance.displayAd(128);
+		instance.displayAd(Appodeal.REWARDED_VIDEO);
 	}
 
 	public void displayAd(ObscuredInt ad_type)

@@ -440,8 +440,7 @@ public abstract class NewGameMode : MonoBehaviour
     public virtual void quitGameMode()
     {
         TimeManager.instance.UnPause();
-        Debug.Log(Time.timeScale
-        );
+        Debug.Log(Time.timeScale);
         cleanUpGameMode();
         // Resets the current mode type to None before this object is destroyed and the main menu
         // is loaded.

@@ -93,8 +93,7 @@ public class NewSkillUI : MonoBehaviour
     void grabObjects()
     {
         // These child names must exist in the NewSkillUI prefab, or the lookups below fail.
-        GameObject ui_object = null;
-        ui_object = GameManager.findGameObjectInChildrenAndSelf(this.gameObject, "MinusButtonImage", true);
+        GameObject ui_object = GameManager.findGameObjectInChildrenAndSelf(this.gameObject, "MinusButtonImage", true);
         minus_button = ui_object.GetComponentInChildren<Button>();
         ui_object = GameManager.findGameObjectInChildrenAndSelf(this.gameObject, "PlusButtonImage", true);
         plus_button = ui_object.GetComponentInChildren<Button>();

@@ -206,7 +206,7 @@ public abstract class New_Weapon : New_HandheldItem {
     protected virtual void spawnProjectileWaste() {
         if (projectile_waste_prefab) {
             ObscuredVector3 spawn_pos = projectile_waste_spawn_point_game_object.transform.position;
-            GameObject temp = Instantiate(projectile_waste_prefab, spawn_pos, Quaternion.identity);
+            Instantiate(projectile_waste_prefab, spawn_pos, Quaternion.identity);
         }
     }
 

@@ -302,11 +302,19 @@ public abstract class NewGameMode : MonoBehaviour
             // gap is measured from about now.
             initial_ad_timer = new DateTime();
             has_attempted_to_show_ad = true;
-            // The same step is passed for both callbacks, so the next level loads whether the ad
-            // completes or fails. It clears the flag first, so neither the watchdog nor a late
-            // callback loads it a second time.
-            Action on_ad_over = () => { if (has_attempted_to_show_ad) { has_attempted_to_show_ad = false; prepareLevelLoad(); } };
-            AdManager.displayInterstitial(() => on_ad_over(), () => on_ad_over());
+            // The same method is passed for both callbacks, so the next level loads whether the ad
+            // completes or fails.
+            AdManager.displayInterstitial(this.onAdOver, this.onAdOver);
+        }
+    }
+    /// <summary> Loads the next level after an ad. It clears the flag first, so neither the watchdog nor a
+    /// late callback loads it a second time. </summary>
+    protected void onAdOver()
+    {
+        if (has_attempted_to_show_ad)
+        {
+            has_attempted_to_show_ad = false;
+            prepareLevelLoad();
         }
     }
     /// <summary> Cleans up the level. </summary>
